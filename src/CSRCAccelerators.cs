@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+using rcsharp.RES;
+
+namespace rcsharp{
+/// <summary>
+/// Accelerator Serializer
+/// </summary>
+class CSRCAccelerators {
+	private const string CRLF = "\r\n";
+	/// <summary>
+	/// Accelerator text
+	/// </summary>
+	/// <param name="keys">dirctory of Keys and ToolStripMenuItem</param>
+	/// <param name="buf">serialized text.</param>
+	static public bool Serialize( Dictionary< Keys, ToolStripItem > keys, string name, out string buf ){
+		buf = "";
+		if( keys == null ) return false;
+		if( keys.Count == 0 ) return false;
+		buf += CSResID.MakeIDString( "IDC_", name );
+		buf += " ACCELERATORS";
+		buf += CRLF;
+		buf += "BEGIN";
+		buf += CRLF;
+
+		string tab = "    ";
+		foreach( KeyValuePair< Keys, ToolStripItem > pair in keys ){
+			bool isVirtKey = false;
+			string cond = "";
+			string keyname = "";
+			Keys _key = pair.Key;
+			// Any modifier forces VIRTKEY, since ASCII entries cannot carry CONTROL, SHIFT or ALT.
+			// Only a bare letter or digit stays ASCII.
+			if( ( _key & Keys.Control ) == Keys.Control ){
+				cond += ", CONTROL";
+				_key = _key - ( int ) Keys.Control;
+				isVirtKey = true;
+			}
+			if( ( _key & Keys.Shift ) == Keys.Shift ){
+				cond += ", SHIFT";
+				_key = _key - ( int ) Keys.Shift;
+				isVirtKey = true;
+			}
+			if( ( _key & Keys.Alt ) == Keys.Alt ){
+				cond += ", ALT";
+				_key = _key - ( int ) Keys.Alt;
+				isVirtKey = true;
+			}
+			keyname = "";
+			if( _key >= Keys.A && _key <= Keys.Z ){
+				keyname = "\"" + _key.ToString() + "\"";
+			} else if( _key >= Keys.D0 && _key <= Keys.D9 ){
+				keyname = "\"" + _key.ToString().Substring( 1 ) + "\"";
+			} else  {
+				// Other keys use their Keys enum name uppercased with VK_ prefixed, e.g. Keys.F5
+				// gives VK_F5.
+				keyname = "VK_" + _key.ToString().ToUpper();
+				isVirtKey = true;
+			}
+			string type = "";
+			if( isVirtKey == true ){
+				type = ", VIRTKEY";
+			} else {
+				type = ", ASCII";
+			}
+			buf += tab;
+			// Pads the key name to eight characters so the identifier column lines up.
+			for( ; keyname.Length < 8; ){ 
+				keyname += " "; 
+			}
+			buf += keyname;
+			buf += " ," + CSResID.MakeIDString( "IDM_", pair.Value.Name );
+			buf += type;
+			buf += cond;
+			buf += CRLF; 
+		}
+		buf += "END";
+		buf += CRLF;
+		buf += CRLF;
+		return true;
+	}
+}
+}

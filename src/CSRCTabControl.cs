@@ -1,0 +1,27 @@
+using System.Windows.Forms;
+using win32;
+
+namespace rcsharp
+{
+   class CSRCTabControl
+   {
+      private const string CRLF = "\r\n";
+
+      public static bool Serialize( Form form, TabControl ctrl, string name, CSResID resIDs, out string buf )
+      {
+         buf = "";
+
+         if( null == ctrl )
+            return false;
+
+         RES.WS style = ( RES.WS )API.GetWindowLong( ctrl, API.GWL.GWL_STYLE );
+         API.TCS internal_style = ( API.TCS )( ( long )style & 0xFFFF );
+
+         style &= RES.WS.MASK;
+
+         string strStyle = CSRCWindow.MakeStyleString( internal_style.ToString(), style.ToString() );
+
+         return CSRCControl.Serialize( form, ctrl, name, resIDs, "SysTabControl32", strStyle, out buf );
+      }
+   }
+}

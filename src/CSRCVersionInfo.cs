@@ -1,0 +1,72 @@
+using System;
+using System.Diagnostics;
+
+using win32;
+
+namespace rcsharp{
+/// <summary>
+/// Version Info の RES 記法のテキストを生成します。
+/// rcsharp は Version を直接サポートするコードを生成しないので自分で書いてね
+/// </summary>
+class CSRCVersionInfo {
+	private const string CRLF = "\r\n";
+	// VersionInfo
+	static public bool Serialize( FileVersionInfo vi, out string buf){
+		buf = "";
+		if( vi == null ) return false;
+		buf += ( "/////////////////////////////////////////////////////////////////////////////" + CRLF + "//" + CRLF + "// NAME" + CRLF + "//" + CRLF + CRLF ).Replace( "NAME", "Version" );
+		
+		buf += "VS_VERSION_INFO VERSIONINFO" + CRLF;
+		buf += "FILEVERSION " + vi.FileVersion.Replace( '.', ',' ) + CRLF;
+		buf += "PRODUCTVERSION " + vi.ProductVersion.Replace( '.', ',' ) + CRLF;
+		buf += "FILEFLAGSMASK 0x17L" + CRLF + "#ifdef _DEBUG" + CRLF + " FILEFLAGS 0x1L" + CRLF + "#else" + CRLF + " FILEFLAGS 0x0L" + CRLF + "#endif" + CRLF;
+		buf += " FILEOS ";
+		// FILEOS depends on the OS running this tool, not on the target of the generated script.
+		PlatformID platform = Environment.OSVersion.Platform;
+		if( platform == PlatformID.WinCE ){
+				buf += "VOS_WINCE";
+		} else {
+				buf += "VOS__WINDOWS32";
+		}
+		buf += CRLF;
+		buf += " FILETYPE 0x01L" + CRLF;
+		buf += " FILESUBTYPE 0x0L" + CRLF;
+		buf += "BEGIN" + CRLF;
+		buf += GetStringFileInfo( vi );
+		buf += GetVarFileInfo( vi );
+		buf += "END" + CRLF ;
+		return true;
+	}
+	private static string GetStringFileInfo( FileVersionInfo vi ){
+		string buf = "    BLOCK \"StringFileInfo\"" + CRLF;
+		buf += "    BEGIN" + CRLF;
+		// The block key 041104b0 must match the Translation pair below: language 0x411 and code
+		// page 1200 (0x04b0).
+		buf += "        BLOCK \"041104b0\"" + CRLF;
+		buf += "        BEGIN" + CRLF;
+		buf += "            VALUE \"Comments\", \"" + vi.Comments + "\"" + CRLF;
+		buf += "            VALUE \"CompanyName\", \"" + vi.CompanyName + "\"" + CRLF;
+		buf += "            VALUE \"FileDescription\", \"" + vi.FileDescription + "\"" + CRLF;
+		buf += "            VALUE \"FileVersion\", \"" + vi.FileVersion + "\"" + CRLF;
+		buf += "            VALUE \"InternalName\", \"" + vi.InternalName + "\"" + CRLF;
+		buf += "            VALUE \"LegalCopyright\", \"" + vi.LegalCopyright + "\"" + CRLF;
+		buf += "            VALUE \"OriginalFilename\", \"" + vi.OriginalFilename + "\"" + CRLF;
+		buf += "            VALUE \"ProductName\", \"" + vi.ProductName + "\"" + CRLF;
+		buf += "            VALUE \"ProductVersion\", \"" + vi.ProductVersion + "\"" + CRLF;
+		// SpecialBuild is written only when non-empty; every other value is always written, even
+		// when empty.
+		if( !( vi.SpecialBuild == null || vi.SpecialBuild.Length <= 0 ) )
+		buf += "            VALUE \"SpecialBuild\", \"" + vi.SpecialBuild + "\"" + CRLF;
+		buf += "        END" + CRLF;
+		buf += "    END" + CRLF;
+		return buf;
+	}
+	private static string GetVarFileInfo( FileVersionInfo vi ){
+		string buf = "    BLOCK \"VarFileInfo\"" + CRLF;
+		buf += "    BEGIN" + CRLF;
+		buf += "        VALUE \"Translation\", 0x411, 1200" + CRLF;
+		buf += "    END" + CRLF;
+		return buf;
+	}
+}
+}
