@@ -58,7 +58,7 @@ class CSRCLinkLabel {
 		string text = "\"<a>" + ctrl.Text + "</a>\"";
 		string id = CSResID.MakeIDString( "IDC_", name );
 		string nonstyle = CSRCWindow.GetNotStyleString( ctrl );
-		buf += CSRCDialog.MakeScriptString( form, CSRCFileStream.DLGSCRIPTTYPE.SLib_Static, ctrl, text, id, CSRCWindow.MakeStyleString( ws.ToString(), nonstyle ) );
+		buf += CSRCDialog.MakeScriptString( form, CSRCFileStream.DLGSCRIPTTYPE.LTEXT, ctrl, text, id, CSRCWindow.MakeStyleString( ws.ToString(), nonstyle ) );
 		buf += CRLF;
 		// The identifier is recorded only after the line is built, unlike CSRCControl which
 		// records it first.
@@ -156,7 +156,7 @@ class CSRCControl {
 		string id = CSResID.MakeIDString( "IDC_", name );
 		resIDs.Add( id );
 		string nonstyle = CSRCWindow.GetNotStyleString( ctrl );
-		buf += CSRCDialog.MakeScriptString( form, CSRCFileStream.DLGSCRIPTTYPE.Unknown, ctrl, text, id, classname, CSRCWindow.MakeStyleString( style, nonstyle ) );
+		buf += CSRCDialog.MakeScriptString( form, CSRCFileStream.DLGSCRIPTTYPE.CONTROL, ctrl, text, id, classname, CSRCWindow.MakeStyleString( style, nonstyle ) );
 		buf += CRLF;
 		return true;
 	}

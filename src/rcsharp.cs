@@ -357,6 +357,7 @@ END
 			if ( CSRCAccelerators.Serialize( m_AccKeys, rcfilename, out buf ) )
 			{
 				sw.Write( buf );
+				resIDs.Add( CSResID.MakeIDString( "IDC_", rcfilename ) );
 			}
 
 			// dialog resource
