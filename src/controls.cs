@@ -194,10 +194,9 @@ class CSRCUpDownButton {
 }
 
 /// <summary>
-/// Finds the inner edit and button of an UpDownBase by reflecting over the instance fields of the
-/// runtime type and matching field type names. Fields declared only on a base class are not
-/// returned by GetFields without FlattenHierarchy, so if neither is found the result is true with
-/// an empty buffer.
+/// Finds the inner edit and button of an UpDownBase by reflecting over the instance fields that
+/// UpDownBase declares and matching field type names: UpDownEdit and UpDownButtons on .NET,
+/// UpDownTextBox and UpDownSpinner on Mono.
 /// </summary>
 class CSRCUpDownBase {
 	private const string CRLF = "\r\n";
@@ -205,16 +204,16 @@ class CSRCUpDownBase {
 		buf = "";
 		if( ctrl == null ) return false;
 		string buf2 = "";
-		System.Reflection.FieldInfo[] fis = ctrl.GetType().GetFields( System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public );
+		System.Reflection.FieldInfo[] fis = typeof( UpDownBase ).GetFields( System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public );
 		foreach( System.Reflection.FieldInfo fi in fis ){
-			if( fi.FieldType.Name == "UpDownEdit" ){
+			if( fi.FieldType.Name == "UpDownEdit" || fi.FieldType.Name == "UpDownTextBox" ){
 				TextBox ctrl1 = fi.GetValue( ctrl ) as TextBox;
 				// A matching field holding null, or a failing part, aborts the whole control and
 				// discards text already gathered.
 				if( ctrl1 == null ) return false;
 				if( CSRCUpDownEdit.Serialize( form, ctrl1, name, resIDs, out buf2 ) == false ) return false;
 				buf += buf2;
-			} else if( fi.FieldType.Name == "UpDownButtons" ){
+			} else if( fi.FieldType.Name == "UpDownButtons" || fi.FieldType.Name == "UpDownSpinner" ){
 				Control ctrl1 = fi.GetValue( ctrl ) as Control;
 				if( ctrl1 == null ) return false;
 				if( CSRCUpDownButton.Serialize( form, ctrl1, name, resIDs, out buf2 ) == false ) return false;

@@ -108,16 +108,15 @@ namespace rcsharp
 								o = fi.GetValue( form );
 
 								MenuStrip menu = o as MenuStrip;
-								if ( menu != null )
+								// Forms often give their menus the same field name; one menu is
+								// kept for a name, the one found first.
+								if ( menu != null && !m_Menus.ContainsKey( Name ) )
 								{
-									// Add throws on a duplicate key. Two forms with a field of the
-									// same name end the whole scan through the catch below, and
-									// the remaining forms are skipped.
 									m_Menus.Add(Name, menu);
 								}
 								
 								ContextMenuStrip contextmenu = o as ContextMenuStrip;
-								if ( contextmenu != null )
+								if ( contextmenu != null && !m_Menus.ContainsKey( Name ) )
 								{
 									m_Menus.Add(Name, contextmenu);
 								}
@@ -158,10 +157,9 @@ namespace rcsharp
 
 			Keys key = item.ShortcutKeys;
 
-			if ( key != Keys.None )
+			// A key combination on two items is kept once, for the item found first.
+			if ( key != Keys.None && !m_AccKeys.ContainsKey( key ) )
 			{
-				// Add throws if the same key combination appears on two items. Control then jumps
-				// to CollectForm's catch and the rest of the shortcuts are dropped.
 				m_AccKeys.Add( key, strip );
 			}
 

@@ -66,11 +66,15 @@ namespace SampleForms
 			file.DropDownItems.Add( new ToolStripSeparator() );
 			file.DropDownItems.Add( Item( "&Refresh", "refreshMenuItem", Keys.F5 ) );
 			menuStrip1.Name = "menuStrip1";
+			ToolStripMenuItem edit = new ToolStripMenuItem( "&Edit" );
+			edit.DropDownItems.Add( Item( "&Copy", "editCopyMenuItem", Keys.Control | Keys.C ) );
 			menuStrip1.Items.Add( file );
+			menuStrip1.Items.Add( edit );
 			Controls.Add( menuStrip1 );
 			MainMenuStrip = menuStrip1;
 			contextMenuStrip1.Name = "contextMenuStrip1";
-			contextMenuStrip1.Items.Add( Item( "&Copy", "copyMenuItem", Keys.None ) );
+			contextMenuStrip1.Items.Add( Item( "&Copy", "copyMenuItem", Keys.Control | Keys.C ) );
+			contextMenuStrip1.Items.Add( Item( "&Delete", "deleteMenuItem", Keys.Delete ) );
 		}
 
 		// Sets the shortcut through the property: Mono's constructor that takes one drops it.

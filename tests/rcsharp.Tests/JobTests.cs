@@ -107,9 +107,9 @@ namespace rcsharp.Tests
 				+ "        MENUITEM \"&Open\\tCtrl+O\",    IDM_OPENMENUITEM\r\n"
 				+ "        MENUITEM \"Save &As\\tCtrl+Shift+1\",    IDM_SAVEASMENUITEM\r\n"
 				+ "        MENUITEM SEPARATOR\r\n"
-				+ "        MENUITEM \"&Refresh\\tF5\",    IDM_REFRESHMENUITEM\r\n    END\r\nEND\r\n", c.Rc );
+				+ "        MENUITEM \"&Refresh\\tF5\",    IDM_REFRESHMENUITEM\r\n    END\r\n", c.Rc );
 			Assert.Contains( "IDR_CONTEXTMENUSTRIP1 MENU\r\nBEGIN\r\n    POPUP \"contextMenuStrip1\"\r\n", c.Rc );
-			Assert.Contains( "MENUITEM \"&Copy\",    IDM_COPYMENUITEM", c.Rc );
+			Assert.Contains( "MENUITEM \"&Copy\\tCtrl+C\",    IDM_COPYMENUITEM", c.Rc );
 		}
 
 		[Fact]
@@ -119,7 +119,33 @@ namespace rcsharp.Tests
 			Assert.Contains( "IDC_SAMPLEFORMS ACCELERATORS\r\nBEGIN\r\n"
 				+ "    \"O\"      ,IDM_OPENMENUITEM, VIRTKEY, CONTROL\r\n"
 				+ "    \"1\"      ,IDM_SAVEASMENUITEM, VIRTKEY, CONTROL, SHIFT\r\n"
-				+ "    VK_F5    ,IDM_REFRESHMENUITEM, VIRTKEY\r\nEND\r\n", c.Rc );
+				+ "    VK_F5    ,IDM_REFRESHMENUITEM, VIRTKEY\r\n", c.Rc );
+		}
+
+		[Fact]
+		public void MenusOfTheSameNameKeepEveryFormAndOneMenu()
+		{
+			Assert.Equal( 2, Regex.Matches( c.Rc, "\r\nMENU IDR_MENUSTRIP1\r\n" ).Count );
+			Assert.Single( Regex.Matches( c.Rc, "\r\nIDR_MENUSTRIP1 MENU\r\n" ) );
+			Assert.Contains( "IDC_SAMPLEFORMS ACCELERATORS", c.Rc );
+		}
+
+		[Fact]
+		public void AShortcutOnTwoItemsIsWrittenOnce()
+		{
+			Assert.Single( Regex.Matches( c.Rc, "\"C\" +,IDM_\\w+, VIRTKEY, CONTROL\r\n" ) );
+			// the shortcut after the repeated one is still there
+			Assert.Contains( "VK_DELETE ,IDM_DELETEMENUITEM, VIRTKEY\r\n", c.Rc );
+		}
+
+		[Fact]
+		public void UpDownControlsBecomeAnEditAndAnUpDownLine()
+		{
+			foreach ( string name in new[] { "IDC_NUMERICUPDOWN1", "IDC_DOMAINUPDOWN1" } )
+			{
+				Assert.Contains( "EDITTEXT        " + name + "_EDIT, ", c.Rc );
+				Assert.Contains( "CONTROL         \"\", " + name + ", \"msctls_updown32\", ", c.Rc );
+			}
 		}
 
 		[Fact]
@@ -155,7 +181,7 @@ namespace rcsharp.Tests
 			Assert.Equal( 6000, Converted.Defined( c.Header, "IDM_OPENMENUITEM" ) );
 			Assert.Equal( 10000, Converted.Defined( c.Header, "IDS_GREETING" ) );
 			Assert.InRange( Converted.Defined( c.Header, "IDB_LOGO" ), 102, 110 );
-			Assert.Contains( "#define _APS_NEXT_COMMAND_VALUE         6004\r\n", c.Header );
+			Assert.Contains( "#define _APS_NEXT_COMMAND_VALUE         6006\r\n", c.Header );
 		}
 
 		[Fact]
