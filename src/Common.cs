@@ -8,7 +8,7 @@ using System.Windows.Forms;
 namespace Common
 {
 	/// <summary>
-	/// Holds the assembly being converted and the path it was loaded from.
+	/// Holds the assembly being converted; its path is the one it was loaded from.
 	/// </summary>
 	public class CSAssembly
 	{
