@@ -32,7 +32,8 @@ class CSRCAccelerators {
 			string keyname = "";
 			Keys _key = pair.Key;
 			// Any modifier forces VIRTKEY, since ASCII entries cannot carry CONTROL, SHIFT or ALT.
-			// Only a bare letter or digit stays ASCII.
+			// A letter is always VIRTKEY, as an ASCII uppercase letter matches only the shifted
+			// key; only a bare digit stays ASCII.
 			if( ( _key & Keys.Control ) == Keys.Control ){
 				cond += ", CONTROL";
 				_key = _key - ( int ) Keys.Control;
@@ -51,6 +52,7 @@ class CSRCAccelerators {
 			keyname = "";
 			if( _key >= Keys.A && _key <= Keys.Z ){
 				keyname = "\"" + _key.ToString() + "\"";
+				isVirtKey = true;
 			} else if( _key >= Keys.D0 && _key <= Keys.D9 ){
 				keyname = "\"" + _key.ToString().Substring( 1 ) + "\"";
 			} else  {

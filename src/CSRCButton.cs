@@ -70,7 +70,7 @@ namespace rcsharp
          else
             return false;
 
-         string text = "\"" + ctrl.Text + "\"";
+         string text = "\"" + CSRCFileStream.Escape( ctrl.Text ) + "\"";
 
          buf += CSRCDialog.MakeScriptString( form, dlgScriptType, ctrl, text, strID
             , CSRCWindow.MakeStyleString( buttonStyle.ToString(), notStyle ) );

@@ -86,7 +86,7 @@ namespace rcsharp
       {
          string str = "CAPTION ";
 
-         str += "\"" + form.Text + "\"";
+         str += "\"" + CSRCFileStream.Escape( form.Text ) + "\"";
          str += CRLF;
 
          return str;
@@ -123,7 +123,7 @@ namespace rcsharp
       {
          string str = "FONT ";
 
-         str += form.Font.SizeInPoints;
+         str += form.Font.SizeInPoints.ToString( System.Globalization.CultureInfo.InvariantCulture );
          str += ", \"" + form.Font.Name + "\", ";
          str += ( form.Font.Bold ? "700" : "400" ) + ", ";
          str += ( form.Font.Italic ? "1" : "0" ) + ", ";
@@ -299,13 +299,13 @@ namespace rcsharp
 
          str += strID;
          str += ", ";
-         str += CSRCFileStream.DLUX( x, ctrl.Font );
+         str += CSRCFileStream.DLUX( x, form );
          str += ",";
-         str += CSRCFileStream.DLUY( y, ctrl.Font );
+         str += CSRCFileStream.DLUY( y, form );
          str += ",";
-         str += CSRCFileStream.DLUX( ctrl.Width, ctrl.Font );
+         str += CSRCFileStream.DLUX( ctrl.Width, form );
          str += ",";
-         str += CSRCFileStream.DLUY( ctrl.Height, ctrl.Font );
+         str += CSRCFileStream.DLUY( ctrl.Height, form );
 
          if( style != null && style.Length > 0 )
          {
@@ -349,13 +349,13 @@ namespace rcsharp
             str += ", ";
          }
 
-         str += CSRCFileStream.DLUX( x, ctrl.Font );
+         str += CSRCFileStream.DLUX( x, form );
          str += ",";
-         str += CSRCFileStream.DLUY( y, ctrl.Font );
+         str += CSRCFileStream.DLUY( y, form );
          str += ",";
-         str += CSRCFileStream.DLUX( ctrl.Width, ctrl.Font );
+         str += CSRCFileStream.DLUX( ctrl.Width, form );
          str += ",";
-         str += CSRCFileStream.DLUY( ctrl.Height, ctrl.Font );
+         str += CSRCFileStream.DLUY( ctrl.Height, form );
 
          return str;
       }

@@ -25,7 +25,7 @@ namespace rcsharp
 
          resIDs.Add( strID );
 
-         string text = "\"" + ctrl.Text + "\"";
+         string text = "\"" + CSRCFileStream.Escape( ctrl.Text ) + "\"";
 
          buf += CSRCDialog.MakeScriptString( form, CSRCFileStream.DLGSCRIPTTYPE.GROUPBOX
             , ctrl, text, strID, CSRCWindow.MakeStyleString( buttonStyle.ToString(), notStyle ) );

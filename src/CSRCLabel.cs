@@ -27,7 +27,7 @@ namespace rcsharp
 
          resIDs.Add( strID );
 
-         string text = "\"" + ctrl.Text + "\"";
+         string text = "\"" + CSRCFileStream.Escape( ctrl.Text ) + "\"";
 
          buf += CSRCDialog.MakeScriptString( form, CSRCFileStream.DLGSCRIPTTYPE.LTEXT
             , ctrl, text, strID, CSRCWindow.MakeStyleString( labelStyle.ToString(), notStyle ) );

@@ -74,7 +74,7 @@ class CSRCResource {
 			} else if( value is string ){
 				string id = CSResID.MakeIDString( "IDS_", pi.Name );
 				resIDs.Add( id );
-				strings += "    " + id + " \"" + value + "\"" + CRLF;
+				strings += "    " + id + " \"" + CSRCFileStream.Escape( ( string ) value ) + "\"" + CRLF;
 			}
 		}
 		if( bitmaps.Length > 0 ) buf += CSRCFileStream.RESCOMMENT.Replace( "NAME", "Bitmap" ) + bitmaps + CRLF;

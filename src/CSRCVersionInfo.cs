@@ -17,8 +17,8 @@ class CSRCVersionInfo {
 		buf += ( "/////////////////////////////////////////////////////////////////////////////" + CRLF + "//" + CRLF + "// NAME" + CRLF + "//" + CRLF + CRLF ).Replace( "NAME", "Version" );
 		
 		buf += "VS_VERSION_INFO VERSIONINFO" + CRLF;
-		buf += "FILEVERSION " + vi.FileVersion.Replace( '.', ',' ) + CRLF;
-		buf += "PRODUCTVERSION " + vi.ProductVersion.Replace( '.', ',' ) + CRLF;
+		buf += "FILEVERSION " + vi.FileMajorPart + "," + vi.FileMinorPart + "," + vi.FileBuildPart + "," + vi.FilePrivatePart + CRLF;
+		buf += "PRODUCTVERSION " + vi.ProductMajorPart + "," + vi.ProductMinorPart + "," + vi.ProductBuildPart + "," + vi.ProductPrivatePart + CRLF;
 		buf += "FILEFLAGSMASK 0x17L" + CRLF + "#ifdef _DEBUG" + CRLF + " FILEFLAGS 0x1L" + CRLF + "#else" + CRLF + " FILEFLAGS 0x0L" + CRLF + "#endif" + CRLF;
 		buf += " FILEOS ";
 		// FILEOS depends on the OS running this tool, not on the target of the generated script.
@@ -44,19 +44,19 @@ class CSRCVersionInfo {
 		// page 1200 (0x04b0).
 		buf += "        BLOCK \"041104b0\"" + CRLF;
 		buf += "        BEGIN" + CRLF;
-		buf += "            VALUE \"Comments\", \"" + vi.Comments + "\"" + CRLF;
-		buf += "            VALUE \"CompanyName\", \"" + vi.CompanyName + "\"" + CRLF;
-		buf += "            VALUE \"FileDescription\", \"" + vi.FileDescription + "\"" + CRLF;
-		buf += "            VALUE \"FileVersion\", \"" + vi.FileVersion + "\"" + CRLF;
-		buf += "            VALUE \"InternalName\", \"" + vi.InternalName + "\"" + CRLF;
-		buf += "            VALUE \"LegalCopyright\", \"" + vi.LegalCopyright + "\"" + CRLF;
-		buf += "            VALUE \"OriginalFilename\", \"" + vi.OriginalFilename + "\"" + CRLF;
-		buf += "            VALUE \"ProductName\", \"" + vi.ProductName + "\"" + CRLF;
-		buf += "            VALUE \"ProductVersion\", \"" + vi.ProductVersion + "\"" + CRLF;
+		buf += "            VALUE \"Comments\", \"" + CSRCFileStream.Escape( vi.Comments ) + "\"" + CRLF;
+		buf += "            VALUE \"CompanyName\", \"" + CSRCFileStream.Escape( vi.CompanyName ) + "\"" + CRLF;
+		buf += "            VALUE \"FileDescription\", \"" + CSRCFileStream.Escape( vi.FileDescription ) + "\"" + CRLF;
+		buf += "            VALUE \"FileVersion\", \"" + CSRCFileStream.Escape( vi.FileVersion ) + "\"" + CRLF;
+		buf += "            VALUE \"InternalName\", \"" + CSRCFileStream.Escape( vi.InternalName ) + "\"" + CRLF;
+		buf += "            VALUE \"LegalCopyright\", \"" + CSRCFileStream.Escape( vi.LegalCopyright ) + "\"" + CRLF;
+		buf += "            VALUE \"OriginalFilename\", \"" + CSRCFileStream.Escape( vi.OriginalFilename ) + "\"" + CRLF;
+		buf += "            VALUE \"ProductName\", \"" + CSRCFileStream.Escape( vi.ProductName ) + "\"" + CRLF;
+		buf += "            VALUE \"ProductVersion\", \"" + CSRCFileStream.Escape( vi.ProductVersion ) + "\"" + CRLF;
 		// SpecialBuild is written only when non-empty; every other value is always written, even
 		// when empty.
 		if( !( vi.SpecialBuild == null || vi.SpecialBuild.Length <= 0 ) )
-		buf += "            VALUE \"SpecialBuild\", \"" + vi.SpecialBuild + "\"" + CRLF;
+		buf += "            VALUE \"SpecialBuild\", \"" + CSRCFileStream.Escape( vi.SpecialBuild ) + "\"" + CRLF;
 		buf += "        END" + CRLF;
 		buf += "    END" + CRLF;
 		return buf;

@@ -76,6 +76,15 @@ namespace rcsharp
 			}
 		}
 
+		/// <summary>
+		/// Text to stand inside a quoted script string: a double quote is doubled, as the script
+		/// writes it, and null gives "".
+		/// </summary>
+		public static string Escape( string text )
+		{
+			return ( text ?? "" ).Replace( "\"", "\"\"" );
+		}
+
 		public static string Separator
 		{
 			get

@@ -55,7 +55,7 @@ class CSRCLinkLabel {
 		API.SS ss = API.SS.SS_LEFT;
 		ws = ws & WS.MASK;
 		// Text
-		string text = "\"<a>" + ctrl.Text + "</a>\"";
+		string text = "\"<a>" + CSRCFileStream.Escape( ctrl.Text ) + "</a>\"";
 		string id = CSResID.MakeIDString( "IDC_", name );
 		string nonstyle = CSRCWindow.GetNotStyleString( ctrl );
 		buf += CSRCDialog.MakeScriptString( form, CSRCFileStream.DLGSCRIPTTYPE.LTEXT, ctrl, text, id, CSRCWindow.MakeStyleString( ws.ToString(), nonstyle ) );

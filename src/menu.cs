@@ -125,7 +125,7 @@ class CSRCToolStripMenuItem {
 				// Text is written only for Text or ImageAndText display styles; otherwise the line
 				// has no string and only the identifier follows MENUITEM.
 				if( menu.DisplayStyle == ToolStripItemDisplayStyle.Text || menu.DisplayStyle == ToolStripItemDisplayStyle.ImageAndText ){
-					buf += "\"" + menu.Text;
+					buf += "\"" + CSRCFileStream.Escape( menu.Text );
 					if( menu.ShowShortcutKeys == true && menu.ShortcutKeys != Keys.None ){
 						string str = menu.ShortcutKeyDisplayString;
 						// With no custom display string, text is built from the modifiers in Ctrl,
@@ -165,7 +165,7 @@ class CSRCToolStripMenuItem {
 				// ポップアップ開始
 				buf += tab;
 				buf += "POPUP ";
-				buf += "\"" + menu.Text + "\"";
+				buf += "\"" + CSRCFileStream.Escape( menu.Text ) + "\"";
 				buf += CRLF;
 				buf += tab;
 				buf += "BEGIN";

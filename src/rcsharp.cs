@@ -432,7 +432,7 @@ END
 								i++;
 							}
 						}
-						if ( output_directory[0] == '\"' )
+						if ( output_directory.StartsWith( "\"" ) )
 						{
 							// Strips surrounding quotes by dropping the first and last character,
 							// so the path is assumed to end with a quote as well.
@@ -538,7 +538,7 @@ END
 			// One ID allocator is built for the whole run and shared by all input files.
 			CSResID resIDs = new CSResID( DIALOG, COMBOX, STRING, MENU );
 
-			if ( output_directory != null )
+			if ( output_directory != null && output_directory.Length > 0 )
 			{
 				if ( !Directory.Exists( output_directory ))
 				{

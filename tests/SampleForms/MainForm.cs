@@ -58,6 +58,7 @@ namespace SampleForms
 			groupBox1.Controls.Add( checkBox1 );
 			tabControl1.TabPages.Add( "General" );
 			pictureBox1.Image = Properties.Resources.Logo;
+			label1.Font = new Font( Font.FontFamily, 16, FontStyle.Bold );
 			AcceptButton = okButton;
 
 			ToolStripMenuItem file = new ToolStripMenuItem( "&File" );
@@ -75,6 +76,7 @@ namespace SampleForms
 			contextMenuStrip1.Name = "contextMenuStrip1";
 			contextMenuStrip1.Items.Add( Item( "&Copy", "copyMenuItem", Keys.Control | Keys.C ) );
 			contextMenuStrip1.Items.Add( Item( "&Delete", "deleteMenuItem", Keys.Delete ) );
+			contextMenuStrip1.Items.Add( Item( "&Next", "nextMenuItem", Keys.N ) );
 		}
 
 		// Sets the shortcut through the property: Mono's constructor that takes one drops it.

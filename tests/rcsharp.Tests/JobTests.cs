@@ -1,8 +1,10 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using rcsharp;
 using Xunit;
 
@@ -11,7 +13,8 @@ using Xunit;
 namespace rcsharp.Tests
 {
 	/// <summary>
-	/// Converts the sample assembly once, as the program does for one input file.
+	/// Converts the sample assembly once, as the program does for one input file, on a locale
+	/// whose decimal separator is a comma.
 	/// </summary>
 	public class Converted
 	{
@@ -23,7 +26,16 @@ namespace rcsharp.Tests
 		public Converted()
 		{
 			Directory.CreateDirectory( Dir );
-			Assert.True( new Form2Res().Convert( Sample, new CSResID(), Dir, null ) );
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo( "de-DE" );
+			try
+			{
+				Assert.True( new Form2Res().Convert( Sample, new CSResID(), Dir, null ) );
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
 			Rc = Read( Path.Combine( Dir, "SampleForms.rc" ) );
 			Header = Read( Path.Combine( Dir, "SampleForms_resource.h" ) );
 		}
@@ -80,7 +92,7 @@ namespace rcsharp.Tests
 		public void EachFormBecomesADialogWithItsControls()
 		{
 			Assert.Contains( "IDD_OPTIONSFORM DIALOGEX 0, 0, ", c.Rc );
-			Assert.Matches( "IDD_MAINFORM DIALOGEX 0, 0, \\d+, \\d+\r\nSTYLE .*WS_CAPTION.*\r\nCAPTION \"Main\"\r\nMENU IDR_MENUSTRIP1\r\nFONT ", c.Rc );
+			Assert.Matches( "IDD_MAINFORM DIALOGEX 0, 0, \\d+, \\d+\r\nSTYLE .*WS_CAPTION.*\r\nCAPTION \"Main\"\r\nMENU IDR_MENUSTRIP1\r\nFONT \\d+(\\.\\d+)?, \"", c.Rc );
 			string[] lines = {
 				"DEFPUSHBUTTON   \"OK\", IDC_OKBUTTON, ", "PUSHBUTTON      \"Close\", IDOK, ",
 				"CHECKBOX        \"Check\", IDC_CHECKBOX1, ", "RADIOBUTTON     \"Radio\", IDC_RADIOBUTTON1, ",
@@ -98,6 +110,9 @@ namespace rcsharp.Tests
 			Match check = Regex.Match( c.Rc, "IDC_CHECKBOX1, (\\d+),(\\d+)," );
 			Assert.True( int.Parse( check.Groups[1].Value ) > int.Parse( group.Groups[1].Value ) );
 			Assert.True( int.Parse( check.Groups[2].Value ) > int.Parse( group.Groups[2].Value ) );
+			// the label's larger font does not change its dialog units: they go by the dialog font
+			Assert.Equal( Regex.Match( c.Rc, "IDC_RADIOBUTTON1, (\\d+),\\d+,(\\d+)," ).Result( "$1 $2" ),
+				Regex.Match( c.Rc, "IDC_LABEL1, (\\d+),\\d+,(\\d+)," ).Result( "$1 $2" ) );
 		}
 
 		[Fact]
@@ -120,6 +135,8 @@ namespace rcsharp.Tests
 				+ "    \"O\"      ,IDM_OPENMENUITEM, VIRTKEY, CONTROL\r\n"
 				+ "    \"1\"      ,IDM_SAVEASMENUITEM, VIRTKEY, CONTROL, SHIFT\r\n"
 				+ "    VK_F5    ,IDM_REFRESHMENUITEM, VIRTKEY\r\n", c.Rc );
+			// a bare letter is the key, not the shifted character
+			Assert.Contains( "    \"N\"      ,IDM_NEXTMENUITEM, VIRTKEY\r\n", c.Rc );
 		}
 
 		[Fact]
@@ -181,7 +198,7 @@ namespace rcsharp.Tests
 			Assert.Equal( 6000, Converted.Defined( c.Header, "IDM_OPENMENUITEM" ) );
 			Assert.Equal( 10000, Converted.Defined( c.Header, "IDS_GREETING" ) );
 			Assert.InRange( Converted.Defined( c.Header, "IDB_LOGO" ), 102, 110 );
-			Assert.Contains( "#define _APS_NEXT_COMMAND_VALUE         6006\r\n", c.Header );
+			Assert.Contains( "#define _APS_NEXT_COMMAND_VALUE         6007\r\n", c.Header );
 		}
 
 		[Fact]
