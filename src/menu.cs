@@ -153,7 +153,7 @@ class CSRCToolStripMenuItem {
 						}
 						// The literal \t in the resource string separates the caption from the
 						// right-aligned shortcut text.
-						buf += "\\t" + str;
+						buf += "\\t" + CSRCFileStream.Escape( str );
 					}
 					buf += "\",    ";
 				}
