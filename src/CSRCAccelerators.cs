@@ -13,7 +13,7 @@ class CSRCAccelerators {
 	/// <summary>
 	/// Accelerator text
 	/// </summary>
-	/// <param name="keys">dirctory of Keys and ToolStripMenuItem</param>
+	/// <param name="keys">dictionary of Keys and ToolStripMenuItem</param>
 	/// <param name="buf">serialized text.</param>
 	static public bool Serialize( Dictionary< Keys, ToolStripItem > keys, string name, out string buf ){
 		buf = "";
@@ -30,35 +30,35 @@ class CSRCAccelerators {
 			bool isVirtKey = false;
 			string cond = "";
 			string keyname = "";
-			Keys _key = pair.Key;
+			Keys key = pair.Key;
 			// Any modifier forces VIRTKEY, since ASCII entries cannot carry CONTROL, SHIFT or ALT.
 			// A letter is always VIRTKEY, as an ASCII uppercase letter matches only the shifted
 			// key; only a bare digit stays ASCII.
-			if( ( _key & Keys.Control ) == Keys.Control ){
+			if( ( key & Keys.Control ) == Keys.Control ){
 				cond += ", CONTROL";
-				_key = _key - ( int ) Keys.Control;
+				key = key - ( int ) Keys.Control;
 				isVirtKey = true;
 			}
-			if( ( _key & Keys.Shift ) == Keys.Shift ){
+			if( ( key & Keys.Shift ) == Keys.Shift ){
 				cond += ", SHIFT";
-				_key = _key - ( int ) Keys.Shift;
+				key = key - ( int ) Keys.Shift;
 				isVirtKey = true;
 			}
-			if( ( _key & Keys.Alt ) == Keys.Alt ){
+			if( ( key & Keys.Alt ) == Keys.Alt ){
 				cond += ", ALT";
-				_key = _key - ( int ) Keys.Alt;
+				key = key - ( int ) Keys.Alt;
 				isVirtKey = true;
 			}
 			keyname = "";
-			if( _key >= Keys.A && _key <= Keys.Z ){
-				keyname = "\"" + _key.ToString() + "\"";
+			if( key >= Keys.A && key <= Keys.Z ){
+				keyname = "\"" + key.ToString() + "\"";
 				isVirtKey = true;
-			} else if( _key >= Keys.D0 && _key <= Keys.D9 ){
-				keyname = "\"" + _key.ToString().Substring( 1 ) + "\"";
+			} else if( key >= Keys.D0 && key <= Keys.D9 ){
+				keyname = "\"" + key.ToString().Substring( 1 ) + "\"";
 			} else  {
 				// Other keys use their Keys enum name uppercased with VK_ prefixed, e.g. Keys.F5
 				// gives VK_F5.
-				keyname = "VK_" + _key.ToString().ToUpper();
+				keyname = "VK_" + key.ToString().ToUpper();
 				isVirtKey = true;
 			}
 			string type = "";

@@ -25,7 +25,7 @@ namespace rcsharp
             buf += GetCaptionString( form );
             buf += GetMenuString( form );
             buf += GetFontString( form );
-            buf += GetContorlsString( form, resIDs );
+            buf += GetControlsString( form, resIDs );
             buf += CRLF; //End of dialog resource
          }
          catch
@@ -62,12 +62,12 @@ namespace rcsharp
       {
          string str = "STYLE ";
          RES.WS styleFromWinAPI = (RES.WS)API.GetWindowLong( form, API.GWL.GWL_STYLE );
-         API.DS externalSytle = (API.DS)( ( long )styleFromWinAPI & 0xFFFF );
+         API.DS externalStyle = (API.DS)( ( long )styleFromWinAPI & 0xFFFF );
 
          styleFromWinAPI &= RES.WS.MASK;
 
          string wsStr = styleFromWinAPI.ToString();
-         string dsStr = externalSytle == 0 ? "" : externalSytle.ToString();
+         string dsStr = externalStyle == 0 ? "" : externalStyle.ToString();
 
          if( dsStr.Length > 0 && wsStr.Length > 0 )
             wsStr += "| ";
@@ -136,7 +136,7 @@ namespace rcsharp
       //*****************************************************************************************
       //-------------------------------------CONTROLS--------------------------------------------
       //*****************************************************************************************
-      private static string GetContorlsString( Form form, CSResID resIDs )
+      private static string GetControlsString( Form form, CSResID resIDs )
       {
          string str = "BEGIN" + CRLF;
 

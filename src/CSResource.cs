@@ -14,7 +14,7 @@ namespace rcsharp
 {
 	class CSRCFileStream : Common.CSFileStream
 	{
-		#region		Commom
+		#region		Common
 		public enum DLGSCRIPTTYPE
 		{
 			CONTROL,

@@ -103,9 +103,9 @@ class CSRCDateTimePicker {
 		WS ws = ( WS ) API.GetWindowLong( ctrl, API.GWL.GWL_STYLE );
 		// Only the low 8 bits are treated as date-picker styles here, where most other controls
 		// take 16.
-		API.DTS tbs = ( API.DTS ) ( ( long ) ws & 0xFF );
+		API.DTS dts = ( API.DTS ) ( ( long ) ws & 0xFF );
 		ws = ws & WS.MASK;
-		string style = CSRCWindow.MakeStyleString( tbs.ToString(), ws.ToString() );
+		string style = CSRCWindow.MakeStyleString( dts.ToString(), ws.ToString() );
 		return CSRCControl.Serialize( form, ctrl, name, resIDs, "SysDateTimePick32", style, out buf );
 	}
 }
@@ -116,9 +116,9 @@ class CSRCMonthCalendar {
 		buf = "";
 		if( ctrl == null ) return false;
 		WS ws = ( WS ) API.GetWindowLong( ctrl, API.GWL.GWL_STYLE );
-		API.MCS tbs = ( API.MCS ) ( ( long ) ws & 0xFF );
+		API.MCS mcs = ( API.MCS ) ( ( long ) ws & 0xFF );
 		ws = ws & WS.MASK;
-		string style = CSRCWindow.MakeStyleString( tbs.ToString(), ws.ToString() );
+		string style = CSRCWindow.MakeStyleString( mcs.ToString(), ws.ToString() );
 		return CSRCControl.Serialize( form, ctrl, name, resIDs, "SysMonthCal32", style, out buf );
 	}
 }
@@ -207,16 +207,16 @@ class CSRCUpDownBase {
 		System.Reflection.FieldInfo[] fis = typeof( UpDownBase ).GetFields( System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public );
 		foreach( System.Reflection.FieldInfo fi in fis ){
 			if( fi.FieldType.Name == "UpDownEdit" || fi.FieldType.Name == "UpDownTextBox" ){
-				TextBox ctrl1 = fi.GetValue( ctrl ) as TextBox;
+				TextBox edit = fi.GetValue( ctrl ) as TextBox;
 				// A matching field holding null, or a failing part, aborts the whole control and
 				// discards text already gathered.
-				if( ctrl1 == null ) return false;
-				if( CSRCUpDownEdit.Serialize( form, ctrl1, name, resIDs, out buf2 ) == false ) return false;
+				if( edit == null ) return false;
+				if( CSRCUpDownEdit.Serialize( form, edit, name, resIDs, out buf2 ) == false ) return false;
 				buf += buf2;
 			} else if( fi.FieldType.Name == "UpDownButtons" || fi.FieldType.Name == "UpDownSpinner" ){
-				Control ctrl1 = fi.GetValue( ctrl ) as Control;
-				if( ctrl1 == null ) return false;
-				if( CSRCUpDownButton.Serialize( form, ctrl1, name, resIDs, out buf2 ) == false ) return false;
+				Control button = fi.GetValue( ctrl ) as Control;
+				if( button == null ) return false;
+				if( CSRCUpDownButton.Serialize( form, button, name, resIDs, out buf2 ) == false ) return false;
 				buf += buf2;
 			}
 		}

@@ -28,7 +28,7 @@ class CSRCToolStrip {
 	/// <param name="name">menu name</param>
 	/// <param name="resIDs">menu resource ids</param>
 	/// <param name="buf">出力バッファ</param>
-	/// <returns>ture if success.</returns>
+	/// <returns>true if success.</returns>
 	static public bool SerializeMenuStrip( ToolStrip strip, string name, CSResID resIDs, out string buf ){
 		buf = "";
 		// An empty strip produces no MENU block and adds no identifier.

@@ -104,21 +104,21 @@ namespace rcsharp
 							foreach ( FieldInfo fi in fis )
 							{
 								o = null;
-								string Name = fi.Name;
+								string name = fi.Name;
 								o = fi.GetValue( form );
 
 								MenuStrip menu = o as MenuStrip;
 								// Forms often give their menus the same field name; one menu is
 								// kept for a name, the one found first.
-								if ( menu != null && !m_Menus.ContainsKey( Name ) )
+								if ( menu != null && !m_Menus.ContainsKey( name ) )
 								{
-									m_Menus.Add(Name, menu);
+									m_Menus.Add(name, menu);
 								}
 								
 								ContextMenuStrip contextmenu = o as ContextMenuStrip;
-								if ( contextmenu != null && !m_Menus.ContainsKey( Name ) )
+								if ( contextmenu != null && !m_Menus.ContainsKey( name ) )
 								{
-									m_Menus.Add(Name, contextmenu);
+									m_Menus.Add(name, contextmenu);
 								}
 							}	// FieldInfo
 						}	// form
@@ -181,7 +181,7 @@ namespace rcsharp
     + "\r\n"
     ;
 
-		enum MACORS
+		enum MACROS
 		{
 			APSTUDIO_READONLY_SYMBOLS,
 			APSTUDIO_HIDDEN_SYMBOLS,
@@ -193,7 +193,7 @@ namespace rcsharp
 			"/////////////////////////////////////////////////////////////////////////////\r\n";
 
 		/// <summary>
-		/// The enum names are concatenated as text, so renaming a member of MACORS changes the
+		/// The enum names are concatenated as text, so renaming a member of MACROS changes the
 		/// emitted preprocessor symbol.
 		/// </summary>
 		static string APSTUDIO_FIELD
@@ -203,7 +203,7 @@ namespace rcsharp
 				string s;
 
 				s = "#define ";
-				s += MACORS.APSTUDIO_READONLY_SYMBOLS;
+				s += MACROS.APSTUDIO_READONLY_SYMBOLS;
 				s += CRLF;
 				s += SEPARATE;
 
@@ -211,24 +211,24 @@ namespace rcsharp
 				s += "// Generated from the TEXTINCLUDE 2 resource.";
 				s += "\r\n";
 				s += "//\r\n";
-				s += "#ifndef " + MACORS.APSTUDIO_INVOKED;
+				s += "#ifndef " + MACROS.APSTUDIO_INVOKED;
 				s += CRLF;
 				s += "#include \"targetver.h\"";
 				s += CRLF;
 				s += "#endif ";
 				s += CRLF;
-				s += "#define " + MACORS.APSTUDIO_HIDDEN_SYMBOLS;
+				s += "#define " + MACROS.APSTUDIO_HIDDEN_SYMBOLS;
 				s += CRLF;
 				s += "#include \"windows.h\"";
 				s += CRLF;
-				s += "#undef " + MACORS.APSTUDIO_HIDDEN_SYMBOLS;
+				s += "#undef " + MACROS.APSTUDIO_HIDDEN_SYMBOLS;
 				s += CRLF;
 				s += "\r\n\r\n";
 
 				s += SEPARATE;
 
 				s += "#undef ";
-				s += MACORS.APSTUDIO_READONLY_SYMBOLS;
+				s += MACROS.APSTUDIO_READONLY_SYMBOLS;
 				s += "\r\n\r\n";
 				
 				return s;
@@ -245,14 +245,14 @@ namespace rcsharp
 
 
 ";
-		const string TEXINCLUDE1 =
+		const string TEXTINCLUDE1 =
 @"1 TEXTINCLUDE 
 BEGIN
     ""resource.h\0""
 END
 
 ";
-		const string TEXINCLUDE2 =
+		const string TEXTINCLUDE2 =
 @"2 TEXTINCLUDE 
 BEGIN
     ""#ifndef APSTUDIO_INVOKED\r\n""
@@ -265,7 +265,7 @@ BEGIN
 END
 ";
 
-		const string TEXINCLUDE3 =
+		const string TEXTINCLUDE3 =
 @"3 TEXTINCLUDE 
 BEGIN
     ""\r\n""
@@ -310,9 +310,9 @@ END
 
 			// TEXTINCLUDE
 			sw.Write( BEGIN_TEXTINCLUDE );
-			sw.Write( TEXINCLUDE1.Replace( "resource.h", headfilename ) );
-			sw.Write( TEXINCLUDE2 );
-			sw.Write( TEXINCLUDE3 );
+			sw.Write( TEXTINCLUDE1.Replace( "resource.h", headfilename ) );
+			sw.Write( TEXTINCLUDE2 );
+			sw.Write( TEXTINCLUDE3 );
 			sw.Write( END_TEXTINCLUDE );
 
 			// Dialogs
@@ -407,7 +407,7 @@ END
 			// These are the default first numbers for each ID range. For example, with the
 			// defaults the first dialog is 100 and the first control is 1000.
 			int DIALOG = 100;
-			int COMBOX = 1000;
+			int CONTROL = 1000;
 			int STRING = 10000;
 			int MENU = 6000;
 			for ( int i = 1; i < args.Length; i++ )
@@ -482,7 +482,7 @@ END
 						}
 						try
 						{
-							COMBOX = Int32.Parse( value );
+							CONTROL = Int32.Parse( value );
 						}
 						catch
 						{
@@ -536,7 +536,7 @@ END
 			}
 
 			// One ID allocator is built for the whole run and shared by all input files.
-			CSResID resIDs = new CSResID( DIALOG, COMBOX, STRING, MENU );
+			CSResID resIDs = new CSResID( DIALOG, CONTROL, STRING, MENU );
 
 			if ( output_directory != null && output_directory.Length > 0 )
 			{
