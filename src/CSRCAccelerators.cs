@@ -49,7 +49,6 @@ class CSRCAccelerators {
 				key = key - ( int ) Keys.Alt;
 				isVirtKey = true;
 			}
-			keyname = "";
 			if( key >= Keys.A && key <= Keys.Z ){
 				keyname = "\"" + key.ToString() + "\"";
 				isVirtKey = true;
@@ -62,14 +61,14 @@ class CSRCAccelerators {
 				isVirtKey = true;
 			}
 			string type = "";
-			if( isVirtKey == true ){
+			if( isVirtKey ){
 				type = ", VIRTKEY";
 			} else {
 				type = ", ASCII";
 			}
 			buf += tab;
 			// Pads the key name to eight characters so the identifier column lines up.
-			for( ; keyname.Length < 8; ){ 
+			while( keyname.Length < 8 ){ 
 				keyname += " "; 
 			}
 			buf += keyname;

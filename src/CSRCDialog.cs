@@ -150,9 +150,7 @@ namespace rcsharp
                continue;
 
             string name = field.Name;
-            object ctrl = null;
-
-            ctrl = field.GetValue( form );
+            object ctrl = field.GetValue( form );
 
             if( CSTypeHelper.IsDerived( field.FieldType, typeof( MenuStrip ) ) || CSTypeHelper.IsDerived( field.FieldType, typeof( ContextMenuStrip ) ) )
                continue;

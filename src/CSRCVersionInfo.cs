@@ -14,7 +14,7 @@ class CSRCVersionInfo {
 	static public bool Serialize( FileVersionInfo vi, out string buf){
 		buf = "";
 		if( vi == null ) return false;
-		buf += ( "/////////////////////////////////////////////////////////////////////////////" + CRLF + "//" + CRLF + "// NAME" + CRLF + "//" + CRLF + CRLF ).Replace( "NAME", "Version" );
+		buf += CSRCFileStream.RESCOMMENT.Replace( "NAME", "Version" );
 		
 		buf += "VS_VERSION_INFO VERSIONINFO" + CRLF;
 		buf += "FILEVERSION " + vi.FileMajorPart + "," + vi.FileMinorPart + "," + vi.FileBuildPart + "," + vi.FilePrivatePart + CRLF;

@@ -148,7 +148,7 @@ namespace rcsharp
 
 				CSFileStream sw = new CSFileStream( path, FileMode.Create );
 				sw.Write(HEADER);
-				buff = buff + "// Used by " + Path.GetFileName(using_rc) + "\r\n" + "//\r\n";
+				buff = "// Used by " + Path.GetFileName(using_rc) + "\r\n" + "//\r\n";
 				sw.Write(buff);
 				// Each name is padded to 40 characters so the values line up in one column. A
 				// longer name is left as it is.
@@ -160,11 +160,11 @@ namespace rcsharp
 						buff += " ";
 
 					// 値
-					buff = buff + (pair.Key).ToString();
+					buff = buff + pair.Key.ToString();
 					buff += CRLF;
 					sw.Write(buff);
 				}
-				buff = "" +
+				buff =
 					"#ifndef IDC_STATIC" + CRLF +
 					"#define IDC_STATIC              -1" + CRLF +
 					"#endif" + CRLF;

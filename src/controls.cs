@@ -29,7 +29,7 @@ class CSRCPictureBox {
 				// Falls back to a fixed identifier when the image is not found among the project
 				// resources, so the line always has a resource name.
 				image = "IDB_BITMAP1";
-			} else if( rsc != null ){
+			} else {
 				image = "IDB_" + rsc.ToUpper();
 			}
 		} else {
@@ -51,8 +51,7 @@ class CSRCLinkLabel {
 		buf = "";
 		if( ctrl == null ) return false;
 		WS ws = ( WS ) API.GetWindowLong( ctrl, API.GWL.GWL_STYLE );
-		// The live control-specific style bits are not read; SS_LEFT is always used.
-		API.SS ss = API.SS.SS_LEFT;
+		// The live control-specific style bits are not read.
 		ws = ws & WS.MASK;
 		// Text
 		string text = "\"<a>" + CSRCFileStream.Escape( ctrl.Text ) + "</a>\"";
@@ -211,12 +210,12 @@ class CSRCUpDownBase {
 				// A matching field holding null, or a failing part, aborts the whole control and
 				// discards text already gathered.
 				if( edit == null ) return false;
-				if( CSRCUpDownEdit.Serialize( form, edit, name, resIDs, out buf2 ) == false ) return false;
+				if( !CSRCUpDownEdit.Serialize( form, edit, name, resIDs, out buf2 ) ) return false;
 				buf += buf2;
 			} else if( fi.FieldType.Name == "UpDownButtons" || fi.FieldType.Name == "UpDownSpinner" ){
 				Control button = fi.GetValue( ctrl ) as Control;
 				if( button == null ) return false;
-				if( CSRCUpDownButton.Serialize( form, button, name, resIDs, out buf2 ) == false ) return false;
+				if( !CSRCUpDownButton.Serialize( form, button, name, resIDs, out buf2 ) ) return false;
 				buf += buf2;
 			}
 		}

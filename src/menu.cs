@@ -59,7 +59,7 @@ class CSRCToolStrip {
 			string buf2 = "";
 			// Items that fail to serialize, such as non-menu items, are skipped silently rather
 			// than failing the menu.
-			if( CSRCToolStripMenuItem.Serialize( item, 1, resIDs, out buf2 ) == true ){
+			if( CSRCToolStripMenuItem.Serialize( item, 1, resIDs, out buf2 ) ){
 				buf += buf2;
 			}
 		}
@@ -126,7 +126,7 @@ class CSRCToolStripMenuItem {
 				// has no string and only the identifier follows MENUITEM.
 				if( menu.DisplayStyle == ToolStripItemDisplayStyle.Text || menu.DisplayStyle == ToolStripItemDisplayStyle.ImageAndText ){
 					buf += "\"" + CSRCFileStream.Escape( menu.Text );
-					if( menu.ShowShortcutKeys == true && menu.ShortcutKeys != Keys.None ){
+					if( menu.ShowShortcutKeys && menu.ShortcutKeys != Keys.None ){
 						string str = menu.ShortcutKeyDisplayString;
 						// With no custom display string, text is built from the modifiers in Ctrl,
 						// Shift, Alt order. Digit keys drop the "D" prefix, so Control|D5 gives
@@ -148,7 +148,7 @@ class CSRCToolStripMenuItem {
 							if( key >= Keys.D0 && key <= Keys.D9 ){
 								str += key.ToString().Substring( 1 );
 							} else {
-								str += key.ToString(); ;
+								str += key.ToString();
 							}
 						}
 						// The literal \t in the resource string separates the caption from the
@@ -172,7 +172,7 @@ class CSRCToolStripMenuItem {
 				buf += CRLF;
 				foreach( ToolStripItem item in menu.DropDownItems ){
 					string buf2 = "";
-					if( Serialize( item, depth + 1, resIDs, out buf2 ) == true ){
+					if( Serialize( item, depth + 1, resIDs, out buf2 ) ){
 						buf += buf2;
 					}
 				}

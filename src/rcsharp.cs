@@ -60,8 +60,7 @@ namespace rcsharp
 
 			// The same resIDs object is shared across every input file, so IDs keep counting up
 			// from one call to the next instead of restarting.
-			bool b = Output( resIDs, head, rc, directory );
-			return b;
+			return Output( resIDs, head, rc, directory );
 		}
 
 		/// <summary>
@@ -103,7 +102,6 @@ namespace rcsharp
 							FieldInfo[] fis = form.GetType().GetFields( BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance );
 							foreach ( FieldInfo fi in fis )
 							{
-								o = null;
 								string name = fi.Name;
 								o = fi.GetValue( form );
 
@@ -292,8 +290,7 @@ END
 			sw.Write( APSTUDIO_FIELD );
 
 			// start of file
-			string buf = "";
-			buf = SEPARATE
+			string buf = SEPARATE
 				+ "// 日本語 resources\r\n"
 				+ "\r\n";
 			sw.Write( buf );
@@ -325,7 +322,6 @@ END
 					// Each form is shown while it is serialized and hidden afterwards. Showing it
 					// makes the form's layout happen before its measurements are read.
 					f.Show();
-					buf = "";
 					if ( CSRCDialog.Serialize( f, resIDs, out buf ) )
 					{
 						sw.Write( buf );
@@ -339,7 +335,6 @@ END
 			sw.Write( buf );
 			foreach ( KeyValuePair<string,ToolStrip> kp in m_Menus )
 			{
-				buf = "";
 				if ( CSRCToolStrip.SerializeMenuStrip( kp.Value, kp.Key, resIDs, out buf ) )
 				{
 					sw.Write( buf );
@@ -349,7 +344,6 @@ END
 			// Accelerator
 			buf = CSRCFileStream.RESCOMMENT.Replace( "NAME", "アクセラレータ" );
 			sw.Write( buf );
-			buf = "";
 			// The accelerator table is named after the .rc base name. For example, "app.rc" gives
 			// "app".
 			if ( CSRCAccelerators.Serialize( m_AccKeys, rcfilename, out buf ) )
@@ -359,7 +353,6 @@ END
 			}
 
 			// dialog resource
-			buf = "";
 			if ( CSRCResource.Serialize( m_Assembly.Assembly, resIDs, directory, out buf ) )
 			{
 				sw.Write( buf );
@@ -367,7 +360,6 @@ END
 
 			// Version
 			FileVersionInfo info = FileVersionInfo.GetVersionInfo( m_Assembly.GetAssemblyPath() );
-			buf = "";
 			if ( CSRCVersionInfo.Serialize( info, out buf ) )
 			{
 				sw.Write( buf );
