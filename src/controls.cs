@@ -128,9 +128,9 @@ class CSRCPanel {
 		buf = "";
 		if( ctrl == null ) return false;
 		WS ws = ( WS ) API.GetWindowLong( ctrl, API.GWL.GWL_STYLE );
-		// Bits 0x07 are ORed into the static style for every panel, on top of whatever the live
+		// SS_BLACKFRAME is ORed into every panel's static style, on top of whatever the live
 		// style carries.
-		API.SS ss = ( API.SS ) ( ( long ) ws & 0xFFFF | 0x07 );
+		API.SS ss = ( API.SS ) ( ( long ) ws & 0xFFFF | ( long ) API.SS.SS_BLACKFRAME );
 		ws = ws & WS.MASK;
 		string style = CSRCWindow.MakeStyleString( ss.ToString(), ws.ToString() );
 		return CSRCControl.Serialize( form, ctrl, name, resIDs, "Static", style, out buf );
@@ -179,9 +179,9 @@ class CSRCUpDownButton {
 		if( ctrl == null ) return false;
 		string id = CSResID.MakeIDString( "IDC_", name );
 		WS ws = ( WS ) API.GetWindowLong( ctrl, API.GWL.GWL_STYLE );
-		// 0x10 is always ORed into the up-down style bits. Here the whole window style, unmasked,
+		// UDS_AUTOBUDDY is always ORed into the style bits. Here the whole window style, unmasked,
 		// is also appended.
-		API.UDS uds = ( API.UDS ) ( ( long ) ws & 0xFFFF | 0x10 );
+		API.UDS uds = ( API.UDS ) ( ( long ) ws & 0xFFFF | ( long ) API.UDS.UDS_AUTOBUDDY );
 		string style = "";
 		if( uds != 0 ) style += uds.ToString().Replace( ',', '|' );
 		if( ws != 0 ){ 
